@@ -1,0 +1,7 @@
+#region USING
+#endregion
+
+namespace PalmTransmition
+{
+	public delegate void DConnectionEvent(object Sender);
+}
