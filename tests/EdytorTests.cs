@@ -134,7 +134,9 @@ namespace Tests
             Assert.Equal(1, Liczba("select count(*) from kasa where symbol_ktr='K1' and numerdok='FV/7/2' and wartosc=100.5 and flaga=1"));
             string wydruk = Drukarka(dir);
             Assert.Contains("KP NR KP/1/1", wydruk);
+            Assert.Contains("Płatnik : Alfa sp.", wydruk);
             Assert.Contains("Kwota : " + (100.5).ToString("0.00"), wydruk);
+            Assert.Matches(@"sto\s+zł\.\s+pięćdziesiąt\s+gr\.", wydruk);
         }
     }
 }

@@ -135,6 +135,7 @@ namespace Tests
             Assert.Equal(new[] { 5.0, 20.0, 100.0 }, Array.ConvertAll(Kolumna(lista, 2), double.Parse));
             Klik(f, "listView1_lista_zam_ColumnClick", new ColumnClickEventArgs(2));
             Assert.Equal(new[] { 100.0, 20.0, 5.0 }, Array.ConvertAll(Kolumna(lista, 2), double.Parse));
+            f.Close();
         }
 
         [Fact]

@@ -1920,7 +1920,7 @@ namespace Zamowienia
                     else
                     {
                         DrukujZamowienie("Oryginał");
-                        for (i = 0; i <= numericUpDown1.Value; i++) DrukujZamowienie("Kopia");
+                        for (i = 0; i < numericUpDown1.Value; i++) DrukujZamowienie("Kopia");
                     }
                     break;
                 case 1: //Drukowanie zamówienia
@@ -1934,7 +1934,7 @@ namespace Zamowienia
                     else
                     {
                         DrukujZamowienie("Oryginał");
-                        for (i = 0; i <= numericUpDown1.Value; i++) DrukujZamowienie("Kopia");
+                        for (i = 0; i < numericUpDown1.Value; i++) DrukujZamowienie("Kopia");
                     }
                     break;
                 case 8: //Drukowanie WZ
@@ -1948,7 +1948,7 @@ namespace Zamowienia
                     else
                     {
                         DrukujWZ("Oryginał");
-                        for (i = 0; i <= numericUpDown1.Value; i++) DrukujWZ("Kopia");
+                        for (i = 0; i < numericUpDown1.Value; i++) DrukujWZ("Kopia");
                     }
                     break;
                 case 9: //Drukowanie faktury
@@ -1962,7 +1962,7 @@ namespace Zamowienia
                     else
                     {
                         DrukujFakture("Oryginał");
-                        for (i = 0; i <= numericUpDown1.Value; i++) DrukujFakture("Kopia");
+                        for (i = 0; i < numericUpDown1.Value; i++) DrukujFakture("Kopia");
                     }
                     break;
                 case 2://Drukowanie KP
@@ -1976,7 +1976,7 @@ namespace Zamowienia
                     else
                     {
                         DrukujKP("Oryginał");
-                        for (i = 0; i <= numericUpDown1.Value; i++) DrukujKP("Kopia");
+                        for (i = 0; i < numericUpDown1.Value; i++) DrukujKP("Kopia");
                     }
                     break;
             }
