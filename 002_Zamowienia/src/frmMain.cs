@@ -249,8 +249,7 @@ namespace Zamowienia
 				double da, db;
 				DateTime ta, tb;
 				int wynik;
-				if (double.TryParse(a.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out da)
-					&& double.TryParse(b.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out db))
+				if (Liczba(a, out da) && Liczba(b, out db))
 					wynik = da.CompareTo(db);
 				else if (DateTime.TryParseExact(a, "dd-MM-yyyy", null, System.Globalization.DateTimeStyles.None, out ta)
 					&& DateTime.TryParseExact(b, "dd-MM-yyyy", null, System.Globalization.DateTimeStyles.None, out tb))
@@ -422,6 +421,24 @@ namespace Zamowienia
 			dr.Dispose();
 			cmd.Dispose();
 			return jest;
+		}
+
+		// Następny numer id w tabeli dla tego urządzenia (id_inst)
+		public static int NastepneId(string tabela)
+		{
+			SqlCeCommand cmd = con.CreateCommand();
+			cmd.CommandText = "Select max(id) From " + tabela + " Where id_inst=@id_inst";
+			cmd.Parameters.AddWithValue("@id_inst", id_inst);
+			object o = cmd.ExecuteScalar();
+			cmd.Dispose();
+			if (o == null || o == DBNull.Value) return 1;
+			return Convert.ToInt32(o) + 1;
+		}
+
+		// Liczba wpisana z przecinkiem albo kropką
+		public static bool Liczba(string tekst, out double wynik)
+		{
+			return double.TryParse(tekst.Replace(",", "."), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out wynik);
 		}
 
 		public static void DodajStanMagazynowy(string symbol_art, double ilosc)

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Globalization;
 using System.Windows.Forms;
 using System.Data.SqlServerCe;
 
@@ -125,7 +124,7 @@ namespace Zamowienia
 				return;
 			}
 			double kwota;
-			if (!double.TryParse(textBox1_kwota.Text.Trim().Replace(",", "."), NumberStyles.Float, CultureInfo.InvariantCulture, out kwota) || kwota <= 0)
+			if (!frmMain.Liczba(textBox1_kwota.Text, out kwota) || kwota <= 0)
 			{
 				MessageBox.Show("Podaj poprawną kwotę.");
 				return;
@@ -133,12 +132,8 @@ namespace Zamowienia
 			int id = 1;
 			try
 			{
+				id = frmMain.NastepneId("kasa");
 				SqlCeCommand cmd = frmMain.con.CreateCommand();
-				cmd.CommandText = "Select max(id) From kasa Where id_inst=@id_inst";
-				cmd.Parameters.AddWithValue("@id_inst", frmMain.id_inst);
-				object o = cmd.ExecuteScalar();
-				if (o != null && o != DBNull.Value) id = Convert.ToInt32(o) + 1;
-				cmd.Parameters.Clear();
 				cmd.CommandText = "Insert into kasa (id,id_inst,numer,data_wystawienia,symbol_ktr,numerdok,wartosc,uwagi,flaga)"
 					+ " values (@id,@id_inst,@numer,@data_wystawienia,@symbol_ktr,@numerdok,@wartosc,@uwagi,1)";
 				cmd.Parameters.AddWithValue("@id", id);
