@@ -39,6 +39,11 @@ namespace Tests
             Klik(l, "menuItem6_Click");
             string wydruk = drukarka == 1 ? Com(dir) : Drukarka(dir);
             Assert.Equal(2, Regex.Matches(wydruk, tytul).Count);
+            if (drukarka == 1)
+            {
+                Assert.Equal(2, Regex.Matches(wydruk, "\u001bE *" + tytul + "\r\n\u001bF").Count);
+                Assert.DoesNotMatch(@"\? *" + tytul, wydruk);
+            }
             Assert.Contains("Alfa sp.", wydruk);
             Assert.Matches(@"Mąka[^\n]*2\.00[^\n]*4\.70", wydruk);
             Assert.Matches(@"Cukier[^\n]*3\.00[^\n]*9\.30", wydruk);

@@ -140,8 +140,8 @@ namespace Zamowienia
 			cmd.Dispose();
 			RESET = "\x1B@";
 			EJECT = "\x0C";
-			INS_B = "\x1BE";
-			DEL_B = "\x1BF";
+			INS_B = "\x1B" + "E";
+			DEL_B = "\x1B" + "F";
 			INS_CE = "\x0F";
 		}
 
