@@ -112,6 +112,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NowaPozycjaMaUpustKontrahentaNaTowar()
+        {
+            NowaBaza();
+            Dane();
+            Sql("Insert into towary(symbol,nazwa1,jm,cena,vat,stan) Values('T3','Sól','kg',2.50,22,10)");
+            Sql("Insert into upusty_kontrah(symbol_ktr,symbol_art,upust) Values('K1','T3',10)");
+            Sql("Insert into upusty_kontrah(symbol_ktr,symbol_art,upust) Values('K2','T1',5)");
+            NowyDokument(new frmMain(), "menuItem4_Click", 2, "2", 0, "1");
+            Assert.Equal(10, Liczba("select upust from zamowienia_skl where symbol_art='T3'"));
+            Assert.Equal(0, Liczba("select upust from zamowienia_skl where symbol_art='T1'"));
+            Assert.Equal(4.50 + 2.35, Liczba("select wartosc from zamowienia"), 6);
+        }
+
+        [Fact]
         public void KPZPlatnosciJestWKasieIWydrukowane()
         {
             string dir = NowaBaza();
