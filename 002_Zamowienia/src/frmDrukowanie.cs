@@ -212,7 +212,7 @@ namespace Zamowienia
 		private string nag5="";
         private string miejsce = "";
         private string nag6 = "";
-        private double round(double x)
+        internal static double round(double x)
         {
             double y;
             y = x * 100;
