@@ -34,6 +34,22 @@ namespace Tests
         }
 
         [Fact]
+        public void RozpakujTworzyPodfolderyIPomijaWpisyFolderow()
+        {
+            string src = NowyFolder(), dst = NowyFolder();
+            string zip = Path.Combine(src, "podfoldery.zip");
+            using (ZipOutputStream zs = new ZipOutputStream(File.Create(zip)))
+            {
+                zs.PutNextEntry(new ZipEntry("dane/"));
+                zs.PutNextEntry(new ZipEntry("dane/kontrah.out"));
+                zs.Write(new byte[] { 1, 2, 3 }, 0, 3);
+            }
+            TPakowanie pak = new TPakowanie();
+            Assert.True(pak.Rozpakuj(zip, dst));
+            Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(Path.Combine(dst, "dane", "kontrah.out")));
+        }
+
+        [Fact]
         public void RozpakujOdrzucaNazweWychodzacaZFolderu()
         {
             string src = NowyFolder(), dst = Path.Combine(NowyFolder(), "in");

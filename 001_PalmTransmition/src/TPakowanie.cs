@@ -46,29 +46,31 @@ namespace PalmTransmition
 			try
 			{
 				Crc32 objCrc32=new Crc32();
-				ZipOutputStream strmZipOutputStream=new ZipOutputStream(File.Create(dstFileName));
-				#region Uporządkowanie stopnia kompersji
-				if(Compression>9) Compression=9;
-				else if(Compression<0) Compression=0;
-				strmZipOutputStream.SetLevel(Compression);
-				#endregion
-				foreach(string str in srcFilesNames)
+				using(ZipOutputStream strmZipOutputStream=new ZipOutputStream(File.Create(dstFileName)))
 				{
-					FileStream file=File.OpenRead(str);		//Odczyt
-					byte[] Dane=new byte[file.Length];		//Bufor
-					file.Read(Dane,0,Dane.Length);			//Przeniesienie danych do bufora
-					ZipEntry entry=new ZipEntry(Path.GetFileName(str));
-					entry.DateTime=DateTime.Now;
-					entry.Size=file.Length;
-					file.Close();							
-					objCrc32.Reset();						
-					objCrc32.Update(Dane);
-					entry.Crc=objCrc32.Value;
-					strmZipOutputStream.PutNextEntry(entry);
-					strmZipOutputStream.Write(Dane,0,Dane.Length);
+					#region Uporządkowanie stopnia kompersji
+					if(Compression>9) Compression=9;
+					else if(Compression<0) Compression=0;
+					strmZipOutputStream.SetLevel(Compression);
+					#endregion
+					foreach(string str in srcFilesNames)
+					{
+						FileStream file=File.OpenRead(str);		//Odczyt
+						byte[] Dane=new byte[file.Length];		//Bufor
+						file.Read(Dane,0,Dane.Length);			//Przeniesienie danych do bufora
+						ZipEntry entry=new ZipEntry(Path.GetFileName(str));
+						entry.DateTime=DateTime.Now;
+						entry.Size=file.Length;
+						file.Close();							
+						objCrc32.Reset();						
+						objCrc32.Update(Dane);
+						entry.Crc=objCrc32.Value;
+						strmZipOutputStream.PutNextEntry(entry);
+						strmZipOutputStream.Write(Dane,0,Dane.Length);
+					}
+					strmZipOutputStream.Finish();
+					strmZipOutputStream.Close();
 				}
-				strmZipOutputStream.Finish();
-				strmZipOutputStream.Close();
 				return true;
 			}
 			catch(Exception ex)
@@ -88,29 +90,34 @@ namespace PalmTransmition
 		{
 			try
 			{
-				ZipInputStream strmZipInputStream=new ZipInputStream(File.OpenRead(srcFileName));
-				if(!Directory.Exists(dstFolderName))
-					Directory.CreateDirectory(dstFolderName);
-				ZipEntry entry;
-				while((entry=strmZipInputStream.GetNextEntry())!=null)
-					if (entry.Name!=String.Empty)
-					{
-						if(!NazwaWewnatrzFolderu(entry.Name))
-							throw new IOException("Nieprawidłowa nazwa pliku w archiwum: "+entry.Name);
-						FileStream streamWriter=File.Create(dstFolderName+@"\"+entry.Name);
-						int size=2048;
-						byte[] data=new byte[2048];
-						while(true)
+				using(ZipInputStream strmZipInputStream=new ZipInputStream(File.OpenRead(srcFileName)))
+				{
+					if(!Directory.Exists(dstFolderName))
+						Directory.CreateDirectory(dstFolderName);
+					ZipEntry entry;
+					while((entry=strmZipInputStream.GetNextEntry())!=null)
+						if (entry.Name!=String.Empty && !entry.IsDirectory)
 						{
-							size=strmZipInputStream.Read(data,0,data.Length);
-							if(size>0)
-								streamWriter.Write(data,0,size);
-							else
-								break;
+							if(!NazwaWewnatrzFolderu(entry.Name))
+								throw new IOException("Nieprawidłowa nazwa pliku w archiwum: "+entry.Name);
+							Directory.CreateDirectory(Path.GetDirectoryName(dstFolderName+@"\"+entry.Name));
+							using(FileStream streamWriter=File.Create(dstFolderName+@"\"+entry.Name))
+							{
+								int size=2048;
+								byte[] data=new byte[2048];
+								while(true)
+								{
+									size=strmZipInputStream.Read(data,0,data.Length);
+									if(size>0)
+										streamWriter.Write(data,0,size);
+									else
+										break;
+								}
+								streamWriter.Close();
+							}
 						}
-						streamWriter.Close();
-					}
-				strmZipInputStream.Close();
+					strmZipInputStream.Close();
+				}
 				return true;
 			}
 			catch(Exception ex)
