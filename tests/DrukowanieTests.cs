@@ -52,6 +52,24 @@ namespace Tests
             Assert.Contains("piętnaście zł. sześćdziesiąt osiem gr.", wydruk);
         }
 
+        [Theory]
+        [InlineData(0)]
+        [InlineData(9)]
+        [InlineData(8)]
+        public void PozycjaZwolnionaZVatMaZerowyVatNaDrukarceTermicznej(int rodzaj)
+        {
+            string dir = Dane(1);
+            Sql("Insert into towary(symbol,nazwa1,jm,cena,vat,stan) Values('T3','Sól','kg',1.00,-1,10)");
+            frmMain.OdczytajParametry();
+            Sql("Insert into zamowienia(id,id_inst,numer_zam,data_zamowienia,symbol_ktr,wartosc,flaga,forma_dok,symbol_fpl) Values(1,1,'D/1/1','" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + "','K1',4,1," + rodzaj + ",'G')");
+            Sql("Insert into zamowienia_skl(id,id_inst,id_zamowienia,id_zamowienia_inst,symbol_art,ilosc,cena,vat,upust,flaga) Values(1,1,1,1,'T3',4,1.00,-1,0,1)");
+            frmListaZamowien l = new frmListaZamowien(rodzaj);
+            Pole<ListView>(l, "listView1_lista_zam").Items[0].Focused = true;
+            Gdy<frmDrukowanie>(d => { Pole<NumericUpDown>(d, "numericUpDown1").Value = 0; Klik(d, "button1_Click"); d.Close(); });
+            Klik(l, "menuItem6_Click");
+            Assert.Matches(@"Sól[^\n]*zw\.\| *0\.00\| *4\.00\|", Com(dir));
+        }
+
         [Fact]
         public void KPNaDrukarceTermicznejGdyDoCom()
         {

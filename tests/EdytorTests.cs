@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using RES;
 using Xunit;
 using Zamowienia;
 using static Tests.Pomoc;
@@ -99,6 +100,20 @@ namespace Tests
             Klik(l, "menuItem1_Click");
             Assert.Equal(96, Liczba("select stan from towary where symbol='T1'"));
             Assert.Equal(50, Liczba("select stan from towary where symbol='T2'"));
+        }
+
+        [Fact]
+        public void ZamowienieZapisaneJakoFakturaZdejmujeStan()
+        {
+            NowaBaza();
+            Dane();
+            NowyDokument(new frmMain(), "menuItem4_Click", 0, "4");
+            Assert.Equal(100, Liczba("select stan from towary where symbol='T1'"));
+            TZamowienie zam = new TZamowienie();
+            frmMain.WczytajZamowienie(1, 1, ref zam);
+            Klik(new frmZamowienie(zam, 0, 9), "menuItem1_Click");
+            Assert.Equal(9, Liczba("select forma_dok from zamowienia"));
+            Assert.Equal(96, Liczba("select stan from towary where symbol='T1'"));
         }
 
         [Fact]

@@ -132,9 +132,13 @@ namespace Tests
         {
             string dir = Ustawienia();
             Zamowienie();
+            Sql("Insert into zadania(id,id_inst,symbol_akw,status,opis_z,flaga) Values(1,1,'A1',1,'Telefon',1)");
+            Sql("Insert into kasa_podpis(id,id_inst,flaga) Values(1,1,1)");
             Pokaz(new frmTransmisja(3));
             Assert.True(File.Exists(Path.Combine(dir, "zamowienia.zip")));
             Assert.Equal(2, Liczba("select flaga from zamowienia where id=5"));
+            Assert.Equal(2, Liczba("select flaga from zadania"));
+            Assert.Equal(2, Liczba("select flaga from kasa_podpis"));
         }
 
         [Fact]

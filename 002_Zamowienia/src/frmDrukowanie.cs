@@ -308,7 +308,7 @@ namespace Zamowienia
             {
                 liczba = Math.Floor(p3 / 100);
                 wyraz = tab_s[Convert.ToInt32(Math.Floor(liczba))];
-                slownie = slownie + wyraz;
+                slownie = slownie + (slownie != "" && wyraz != "" ? " " : "") + wyraz;
                 p3 = p3 - liczba * 100;
                 if (p3 < 20)
                 {
@@ -353,7 +353,7 @@ namespace Zamowienia
             }
             if (slownie == "")
             {
-                slownie = "zero gr.";
+                slownie = " zero gr.";
             }
             else
             {
@@ -649,7 +649,7 @@ namespace Zamowienia
                         {
                             nb = nb + kwota;
                             s = kwota;
-                            si = kwota;
+                            si = 0;
                         }
                         tresc = tresc + "<td align=right>" + str + "</td>";
                         str ="";
@@ -1165,9 +1165,9 @@ namespace Zamowienia
                     }
                     prn.DrawLine(0, prn.TextY, 2.3, prn.TextY);
                     y = prn.TextY;
-                    prn.DrawText(netto.ToString("0.00"), 0.4 - (prn.GetStringWidth(netto.ToString("0.00"))), y);
-                    prn.DrawText(wart_vat.ToString("0.00"), 1.2 - (prn.GetStringWidth(wart_vat.ToString("0.00"))), y);
-                    prn.DrawText(brutto.ToString("0.00"), 1.6 - (prn.GetStringWidth(brutto.ToString("0.00"))), y);
+                    prn.DrawText(netto.ToString("0.00"), 0.7 - (prn.GetStringWidth(netto.ToString("0.00"))), y);
+                    prn.DrawText(wart_vat.ToString("0.00"), 1.6 - (prn.GetStringWidth(wart_vat.ToString("0.00"))), y);
+                    prn.DrawText(brutto.ToString("0.00"), 2.3 - (prn.GetStringWidth(brutto.ToString("0.00"))), y);
 
                     prn.FontBold = true;
                     prn.DrawText(" ", 0, prn.TextY);
@@ -1210,9 +1210,9 @@ namespace Zamowienia
                     prn.EndDoc();
                 }
             }
-            catch
+            catch (Exception a)
             {
-
+                MessageBox.Show(a.Message);
             }
             finally
             {
@@ -1227,9 +1227,9 @@ namespace Zamowienia
 		{
 			int i;
 			i=0;
+			System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
 			try
 			{
-                System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
                 int j=0;
                 double s = 0;
                 double si = 0;
@@ -1379,7 +1379,7 @@ namespace Zamowienia
                         frmMain.DrukujTekst("\r\n");
                         dr.Close();
 
-                        str = "Select A.id,A.id_inst,A.id_zamowienia,A.id_zamowienia_inst,A.id,A.id_inst,A.ilosc,A.cena,A.vat,A.upust,B.nazwa1,B.nazwa2,B.jm from zamowienia_skl A";
+                        str = "Select A.id,A.id_inst,A.id_zamowienia,A.id_zamowienia_inst,A.id,A.id_inst,A.ilosc,A.cena,A.vat,A.upust,B.nazwa1,B.nazwa2,B.jm,B.pkwiu from zamowienia_skl A";
                         str = str + " inner join towary B On (B.symbol=A.symbol_art)";
                         str = str + " Where A.id_zamowienia=" + id.ToString() + " and A.id_zamowienia_inst=" + id_inst.ToString() + "";
                         cmd.CommandText = str;
@@ -1509,7 +1509,7 @@ namespace Zamowienia
                             {
                                 nb = nb + kwota;
                                 s = kwota;
-                                si = kwota;
+                                si = 0;
                             }
                              data_zam = data_zam + string.Format("{0,6}", str)+"|";
                              if (frmMain.dok_vat == 1)
@@ -1547,7 +1547,7 @@ namespace Zamowienia
                         dr2.Close();
                         dr2.Dispose();
                     }
-
+                    dr.Close();
                     frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                     if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
                     if (frmMain.dok_brutto == 1) { frmMain.DrukujTekst("---------------"); };
@@ -1642,11 +1642,13 @@ namespace Zamowienia
                     frmMain.DrukujTekst(str2 + str);
                     frmMain.DrukujTekst(frmMain.EJECT);
             }
-			catch
+			catch (Exception a)
 			{
+				MessageBox.Show(a.Message);
 			}
 			finally
 			{
+				cmd.Dispose();
 			}
 		}
         //Drukowanie dokumentu kasa przyjeta na drukarkę PrinterCE
@@ -1790,9 +1792,9 @@ namespace Zamowienia
         //Drukowanie dokumentu kasa przyjeta na drukarkę termiczną komunikacja szeregowa
         private void DrukujKP_com(string org)
 		{
+            System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
             try
             {
-                System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
                 double kwota = 0;
                 int i;
                 string str = "";
@@ -1903,6 +1905,7 @@ namespace Zamowienia
             {
                 MessageBox.Show(a.Message);
             }
+            cmd.Dispose();
 		}
         private void button1_Click(object sender, System.EventArgs e)
         {
@@ -2425,9 +2428,9 @@ namespace Zamowienia
                     prn.EndDoc();
                 }
             }
-            catch
+            catch (Exception a)
             {
-                
+                MessageBox.Show(a.Message);
             }
             finally
             {
@@ -2441,9 +2444,9 @@ namespace Zamowienia
          {
              int i;
              i=0;
+			System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
 			try
 			{
-                System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
                 int j=0;
                 double s = 0;
                 double si = 0;
@@ -2723,7 +2726,7 @@ namespace Zamowienia
                             {
                                 nb = nb + kwota;
                                 s = kwota;
-                                si = kwota;
+                                si = 0;
                             }
                             data_zam = data_zam + string.Format("{0,6}", str) + "|";
                             if (frmMain.dok_vat == 1)
@@ -2761,7 +2764,7 @@ namespace Zamowienia
                         dr2.Close();
                         dr2.Dispose();
                     }
-
+                    dr.Close();
                     frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                     if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
                     if (frmMain.dok_brutto == 1) { frmMain.DrukujTekst("---------------"); };
@@ -2856,11 +2859,13 @@ namespace Zamowienia
                     frmMain.DrukujTekst(str2 + str);
                     frmMain.DrukujTekst(frmMain.EJECT);
             }
-			catch
+			catch (Exception a)
 			{
+				MessageBox.Show(a.Message);
 			}
 			finally
 			{
+				cmd.Dispose();
 			}
 		}
         private void DrukujWZ(string org)//Drukowanie WZ na drukarkę
@@ -3254,9 +3259,9 @@ namespace Zamowienia
                     }
                     prn.DrawLine(0, prn.TextY, 2.3, prn.TextY);
                     y = prn.TextY;
-                    prn.DrawText(netto.ToString("0.00"), 0.4 - (prn.GetStringWidth(netto.ToString("0.00"))), y);
-                    prn.DrawText(wart_vat.ToString("0.00"), 1.2 - (prn.GetStringWidth(wart_vat.ToString("0.00"))), y);
-                    prn.DrawText(brutto.ToString("0.00"), 1.6 - (prn.GetStringWidth(brutto.ToString("0.00"))), y);
+                    prn.DrawText(netto.ToString("0.00"), 0.7 - (prn.GetStringWidth(netto.ToString("0.00"))), y);
+                    prn.DrawText(wart_vat.ToString("0.00"), 1.6 - (prn.GetStringWidth(wart_vat.ToString("0.00"))), y);
+                    prn.DrawText(brutto.ToString("0.00"), 2.3 - (prn.GetStringWidth(brutto.ToString("0.00"))), y);
 
                     prn.FontBold = true;
                     prn.DrawText(" ", 0, prn.TextY);
@@ -3299,9 +3304,9 @@ namespace Zamowienia
                     prn.EndDoc();
                 }
             }
-            catch
+            catch (Exception a)
             {
-
+                MessageBox.Show(a.Message);
             }
             finally
             {
@@ -3315,9 +3320,9 @@ namespace Zamowienia
         {
             int i;
             i = 0;
+            System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
             try
             {
-                System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
                 int j = 0;
                 double s = 0;
                 double si = 0;
@@ -3597,7 +3602,7 @@ namespace Zamowienia
                         {
                             nb = nb + kwota;
                             s = kwota;
-                            si = kwota;
+                            si = 0;
                         }
                         data_zam = data_zam + string.Format("{0,6}", str) + "|";
                         if (frmMain.dok_vat == 1)
@@ -3635,7 +3640,7 @@ namespace Zamowienia
                     dr2.Close();
                     dr2.Dispose();
                 }
-
+                dr.Close();
                 frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                 if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
                 if (frmMain.dok_brutto == 1) { frmMain.DrukujTekst("---------------"); };
@@ -3730,11 +3735,13 @@ namespace Zamowienia
                 frmMain.DrukujTekst(str2 + str);
                 frmMain.DrukujTekst(frmMain.EJECT);
             }
-            catch
+            catch (Exception a)
             {
+                MessageBox.Show(a.Message);
             }
             finally
             {
+                cmd.Dispose();
             }
         }
 	}

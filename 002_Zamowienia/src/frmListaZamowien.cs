@@ -284,6 +284,7 @@ namespace Zamowienia
                         }
                         _zapytanie.CommandText = "Delete from zamowienia_skl Where id_zamowienia=" + _zam.id.ToString("0") + " and id_zamowienia_inst=" + _zam.id_inst.ToString("0");
                         _zapytanie.ExecuteNonQuery();
+                        _zapytanie.Dispose();
                         listView1_lista_zam.Items.Remove(listView1_lista_zam.FocusedItem);
                         Wyswietl(0);
                    }
@@ -324,6 +325,7 @@ namespace Zamowienia
                    SqlCeCommand _zapytanie = frmMain.con.CreateCommand();
                    _zapytanie.CommandText = "Update zamowienia set flaga=1 where id=" + ((TZamowienie)listView1_lista_zam.FocusedItem.Tag).id.ToString("0") + " and id_inst=" + ((TZamowienie)listView1_lista_zam.FocusedItem.Tag).id_inst.ToString("0");
                    _zapytanie.ExecuteNonQuery();
+                   _zapytanie.Dispose();
                    ((TZamowienie)listView1_lista_zam.FocusedItem.Tag).flaga = 1;
                    listView1_lista_zam.FocusedItem.ImageIndex = -1;
                }

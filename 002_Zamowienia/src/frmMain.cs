@@ -270,21 +270,27 @@ namespace Zamowienia
 		public static void DrukujlistViewT(ListView lista, string tytul, string _handlowiec)
 		{
 			OpenCom();
-			DrukujTekst(RESET + INS_B + tytul + "\r\n" + DEL_B);
-			DrukujTekst("Handlowiec : " + _handlowiec + "\r\n" + INS_CE);
-			string linia = "";
-			foreach (ColumnHeader ch in lista.Columns)
-				linia += ch.Text.PadRight(ch.Width / 6) + " ";
-			DrukujTekst(linia + "\r\n");
-			foreach (ListViewItem lv in lista.Items)
+			try
 			{
-				linia = "";
-				for (int i = 0; i < lista.Columns.Count; i++)
-					linia += lv.SubItems[i].Text.PadRight(lista.Columns[i].Width / 6) + " ";
+				DrukujTekst(RESET + INS_B + tytul + "\r\n" + DEL_B);
+				DrukujTekst("Handlowiec : " + _handlowiec + "\r\n" + INS_CE);
+				string linia = "";
+				foreach (ColumnHeader ch in lista.Columns)
+					linia += ch.Text.PadRight(ch.Width / 6) + " ";
 				DrukujTekst(linia + "\r\n");
+				foreach (ListViewItem lv in lista.Items)
+				{
+					linia = "";
+					for (int i = 0; i < lista.Columns.Count; i++)
+						linia += lv.SubItems[i].Text.PadRight(lista.Columns[i].Width / 6) + " ";
+					DrukujTekst(linia + "\r\n");
+				}
+				DrukujTekst(EJECT);
 			}
-			DrukujTekst(EJECT);
-			CloseCom();
+			finally
+			{
+				CloseCom();
+			}
 		}
 
 		public static void DrukujlistViewG(ListView lista, string tytul, string _handlowiec)

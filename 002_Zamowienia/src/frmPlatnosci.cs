@@ -133,19 +133,21 @@ namespace Zamowienia
 			try
 			{
 				id = frmMain.NastepneId("kasa");
-				SqlCeCommand cmd = frmMain.con.CreateCommand();
-				cmd.CommandText = "Insert into kasa (id,id_inst,numer,data_wystawienia,symbol_ktr,numerdok,wartosc,uwagi,flaga)"
-					+ " values (@id,@id_inst,@numer,@data_wystawienia,@symbol_ktr,@numerdok,@wartosc,@uwagi,1)";
-				cmd.Parameters.AddWithValue("@id", id);
-				cmd.Parameters.AddWithValue("@id_inst", frmMain.id_inst);
-				cmd.Parameters.AddWithValue("@numer", "KP/" + id.ToString("0") + "/" + frmMain.id_inst.ToString("0"));
-				cmd.Parameters.AddWithValue("@data_wystawienia", DateTime.Now);
-				cmd.Parameters.AddWithValue("@symbol_ktr", kontrah.symbol);
-				cmd.Parameters.AddWithValue("@numerdok", ((TPlatnosc)lv.Tag).numer);
-				cmd.Parameters.AddWithValue("@wartosc", kwota);
-				cmd.Parameters.AddWithValue("@uwagi", textBox2_uwagi.Text);
-				cmd.ExecuteNonQuery();
-				cmd.Dispose();
+				using (SqlCeCommand cmd = frmMain.con.CreateCommand())
+				{
+					cmd.CommandText = "Insert into kasa (id,id_inst,numer,data_wystawienia,symbol_ktr,numerdok,wartosc,uwagi,flaga)"
+						+ " values (@id,@id_inst,@numer,@data_wystawienia,@symbol_ktr,@numerdok,@wartosc,@uwagi,1)";
+					cmd.Parameters.AddWithValue("@id", id);
+					cmd.Parameters.AddWithValue("@id_inst", frmMain.id_inst);
+					cmd.Parameters.AddWithValue("@numer", "KP/" + id.ToString("0") + "/" + frmMain.id_inst.ToString("0"));
+					cmd.Parameters.AddWithValue("@data_wystawienia", DateTime.Now);
+					cmd.Parameters.AddWithValue("@symbol_ktr", kontrah.symbol);
+					cmd.Parameters.AddWithValue("@numerdok", ((TPlatnosc)lv.Tag).numer);
+					cmd.Parameters.AddWithValue("@wartosc", kwota);
+					cmd.Parameters.AddWithValue("@uwagi", textBox2_uwagi.Text);
+					cmd.ExecuteNonQuery();
+					cmd.Dispose();
+				}
 			}
 			catch (Exception ex)
 			{

@@ -314,7 +314,7 @@ namespace Zamowienia
                 foreach (DestinationInfo info1 in Connection.EnumDestinations())
                 {
                     info = info1;
-                    if (info.Description.LastIndexOf(polaczenie) != 0)
+                    if (info.Description.IndexOf(polaczenie) != -1)
                     {
                         guid = info.Guid;
                         break;
@@ -322,7 +322,7 @@ namespace Zamowienia
                 }
                 if (guid != Guid.Empty)
                 {
-                    Connection.Connect();
+                    Connection.Connect(guid);
                 }
             }
             catch
@@ -360,6 +360,7 @@ namespace Zamowienia
                 }
                 catch
                 {
+                    textBox1.Text = textBox1.Text + "Błąd przy wczytywaniu: " + linia + "\r\n";
                 }
                 progressBar1.Value += linia.Length;
             }
@@ -639,7 +640,7 @@ namespace Zamowienia
                         }
                         if (rdr.GetDataTypeName(i) == "Float" || rdr.GetDataTypeName(i) == "Real")
                         {
-                            tmp = rdr.GetDouble(i).ToString("0.00").Replace(",", ".");
+                            tmp = Convert.ToDouble(rdr.GetValue(i)).ToString("0.00").Replace(",", ".");
                         }
                     }
                     else
@@ -693,7 +694,7 @@ namespace Zamowienia
                         }
                         if (rdr.GetDataTypeName(i) == "Float" || rdr.GetDataTypeName(i) == "Real")
                         {
-                            tmp = rdr.GetFloat(i).ToString("0.00").Replace(",", ".");
+                            tmp = Convert.ToDouble(rdr.GetValue(i)).ToString("0.00").Replace(",", ".");
                         }
                     }
                     else
@@ -844,6 +845,7 @@ namespace Zamowienia
                 try
                 {
                     textBox1.Text = "Połączenie z serwerem.\r\n"; 
+                    Connection.Connected -= new EventHandler(Connection_OnConnect);
                     Connection.Connected += new EventHandler(Connection_OnConnect);
                     polacz_GPRS();
                 }
@@ -871,6 +873,7 @@ namespace Zamowienia
             if (pobieranie_czy_wysylanie == 1)
             {
                 Connection.Disconnect();
+                Connection.Connected -= new EventHandler(Connection_OnConnect1);
                 Connection.Connected += new EventHandler(Connection_OnConnect1);
                 System.Windows.Forms.Application.DoEvents();
                 textBox1.Text = textBox1.Text + "Generowanie danych o zadaniach...\r\n";
@@ -938,6 +941,14 @@ namespace Zamowienia
                 try
                 {
                     wyslij_zadania(progressBar1, true);
+                    try
+                    {
+                        mycomm.CommandText = "Update zadania set flaga=2 Where flaga=1";
+                        mycomm.ExecuteNonQuery();
+                    }
+                    catch
+                    {
+                    }
                 }
                 catch
                 {
@@ -969,6 +980,8 @@ namespace Zamowienia
                     try
                     {
                         mycomm.CommandText = "Update kasa set flaga=2 Where flaga=1";
+                        mycomm.ExecuteNonQuery();
+                        mycomm.CommandText = "Update kasa_podpis set flaga=2 Where flaga=1";
                         mycomm.ExecuteNonQuery();
                     }
                     catch
@@ -1287,6 +1300,8 @@ namespace Zamowienia
                     }
                     catch
                     {
+                        Connection.Disconnect();
+                        textBox1.Text = textBox1.Text + "Błąd połączenia z serwerm \r\n";
                     }
                     try
                     {
@@ -1348,7 +1363,10 @@ namespace Zamowienia
                                 }
                                 try
                                 {
-                                    ftp.Rename("zadania.zi", "zad" + DateTime.Now.ToString("ddMMyyHHmmss") + ".zad");
+                                    if (n == 0)
+                                    {
+                                        ftp.Rename("zadania.zi", "zad" + DateTime.Now.ToString("ddMMyyHHmmss") + ".zad");
+                                    }
                                 }
                                 catch
                                 {
