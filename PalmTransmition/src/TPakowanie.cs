@@ -15,7 +15,7 @@ namespace PalmTransmition
 		/// <summary>
 		/// Definiuje metode do obsługi zdarzenia sygnalizującego wystąpienia błędu zipowania.
 		/// </summary>
-		public delegate void DZipError(object Sender,string Massage);
+		public delegate void DZipError(object Sender,string Message);
 
 		/// <summary>
 		/// Wywoływane w przypadku wystąpienia błędu podczas pakowania danych

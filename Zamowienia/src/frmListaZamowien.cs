@@ -10,7 +10,7 @@ namespace Zamowienia
 {
     public partial class frmListaZamowien : Form
     { public int sort_kol = 0;
-      public bool roznaco = true;
+      public bool rosnaco = true;
       public int rodzaj = 0;
 
        
@@ -200,13 +200,13 @@ namespace Zamowienia
         {
             if (e.Column == sort_kol)
             {
-                roznaco = !roznaco;
-                frmMain.SortListView(listView1_lista_zam, roznaco, sort_kol);
+                rosnaco = !rosnaco;
+                frmMain.SortListView(listView1_lista_zam, rosnaco, sort_kol);
             }
             else
             {
                 sort_kol = e.Column;
-                frmMain.SortListView(listView1_lista_zam, roznaco, sort_kol);
+                frmMain.SortListView(listView1_lista_zam, rosnaco, sort_kol);
             }
         }
 
@@ -217,7 +217,7 @@ namespace Zamowienia
                 {
                     TZamowienie _zam = (TZamowienie)listView1_lista_zam.FocusedItem.Tag;
                     frmMain.WczytajZamowienie(_zam.id, _zam.id_inst, ref _zam);
-                    frmMain.ListaKontrahnetow.Clear();
+                    frmMain.ListaKontrahentow.Clear();
                     if (frmMain.kontrah == null) frmMain.kontrah = new TKontrahent();
                     frmMain.WczytajKontrahenta(_zam.symbol_ktr, ref frmMain.kontrah, false);
                     if (rodzaj == 0)

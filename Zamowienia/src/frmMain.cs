@@ -47,7 +47,7 @@ namespace Zamowienia
 		public static string DEL_B = "";
 		public static string INS_CE = "";
 		public static TKontrahent kontrah = null;
-		public static ArrayList ListaKontrahnetow = new ArrayList();
+		public static ArrayList ListaKontrahentow = new ArrayList();
 		public static System.Windows.Forms.ImageList imageList1;
 		private static FileStream port = null;
 
@@ -380,7 +380,7 @@ namespace Zamowienia
 				catch { k.poziom = 0; }
 				try { k.symbol_trb = dr.GetString(13); }
 				catch { k.symbol_trb = ""; }
-				if (do_listy) ListaKontrahnetow.Add(k);
+				if (do_listy) ListaKontrahentow.Add(k);
 			}
 			dr.Close();
 			dr.Dispose();
