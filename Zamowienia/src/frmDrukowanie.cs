@@ -359,9 +359,7 @@ namespace Zamowienia
             {
                 slownie = slownie + " gr.";
             }
-            string str;
-            str = slownie1 + slownie;
-            return str;
+            return slownie1 + slownie;
          }
         //Drukowanie dokumentu na drukarkę HTML
         private void DrukujZamowienie_html(string org)
@@ -784,8 +782,6 @@ namespace Zamowienia
             {
                 double y = 0;
                 int j=0;
-                double prPgWidth;
-                double prPgHeight;
                 double[,] vat = new double[6, 4];
                 string data="";
                 for (j = 0; j < 3; j++)
@@ -805,11 +801,8 @@ namespace Zamowienia
                 vat[5, 0] = -1;
                 prn = new PrinterCE("925R5P114W");
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
-                bool printers = prn.SelectPrinter(true);
-                if (printers == true)
+                if (prn.SelectPrinter(true))
                 {
-                    prPgWidth = prn.PrPgWidth;
-                    prPgHeight = prn.PrPgHeight;
                     double y1;
                     double nw = 0;
                     double nb = 0;
@@ -1658,17 +1651,12 @@ namespace Zamowienia
             try
             {
                 System.Data.SqlServerCe.SqlCeCommand cmd = frmMain.con.CreateCommand();
-                double prPgWidth;
-                double prPgHeight;
                 double y = 0;
                 double kwota = 0;
                 prn = new PrinterCE("925R5P114W");
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
-                bool printers = prn.SelectPrinter(true);
-                if (printers == true)
+                if (prn.SelectPrinter(true))
                 {
-                    prPgWidth = prn.PrPgWidth;
-                    prPgHeight = prn.PrPgHeight;
                     string str = "";
                     string nazwa1 = "";
                     string nazwa2 = "";
@@ -1994,8 +1982,6 @@ namespace Zamowienia
             {
                 double y = 0;
                 int j = 0;
-                double prPgWidth;
-                double prPgHeight;
                 double[,] vat = new double[6, 4];
                 string data = "";
                 for (j = 0; j < 3; j++)
@@ -2015,11 +2001,8 @@ namespace Zamowienia
                 vat[5, 0] = -1;
                 prn = new PrinterCE("925R5P114W");
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
-                bool printers = prn.SelectPrinter(true);
-                if (printers == true)
+                if (prn.SelectPrinter(true))
                 {
-                    prPgWidth = prn.PrPgWidth;
-                    prPgHeight = prn.PrPgHeight;
                     double y1;
                     double nw = 0;
                     double nb = 0;
@@ -2878,8 +2861,6 @@ namespace Zamowienia
             {
                 double y = 0;
                 int j = 0;
-                double prPgWidth;
-                double prPgHeight;
                 double[,] vat = new double[6, 4];
                 string data = "";
                 for (j = 0; j < 3; j++)
@@ -2899,11 +2880,8 @@ namespace Zamowienia
                 vat[5, 0] = -1;
                 prn = new PrinterCE("925R5P114W");
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
-                bool printers = prn.SelectPrinter(true);
-                if (printers == true)
+                if (prn.SelectPrinter(true))
                 {
-                    prPgWidth = prn.PrPgWidth;
-                    prPgHeight = prn.PrPgHeight;
                     double y1;
                     double nw = 0;
                     double nb = 0;
