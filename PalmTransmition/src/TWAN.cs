@@ -49,9 +49,8 @@ namespace PalmTransmition
 		/// </summary>
 		public MyStringCollection GetConnectionsNames()
 		{
-			DestinationInfoCollection tmp=Connection.EnumDestinations();
 			MyStringCollection lista=new MyStringCollection();
-			foreach(DestinationInfo DI in tmp)
+			foreach(DestinationInfo DI in Connection.EnumDestinations())
 				lista.Add(DI.description);
 			return lista;
 		}
@@ -63,8 +62,7 @@ namespace PalmTransmition
 		{ 
 			try
 			{
-				DestinationInfoCollection con=Connection.EnumDestinations();
-				foreach(DestinationInfo DI in con)
+				foreach(DestinationInfo DI in Connection.EnumDestinations())
 					if(DI.description.CompareTo(Name)==0)
 					{ 				
 						Connection.Connect(DI.guid);
