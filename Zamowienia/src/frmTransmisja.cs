@@ -218,12 +218,9 @@ namespace Zamowienia
             }
             reader.Close();
             reader.Dispose();
-            DestinationInfo info;
             int i = 0;
-            Guid guid = Guid.Empty;
-            foreach (DestinationInfo info1 in Connection.EnumDestinations())
+            foreach (DestinationInfo info in Connection.EnumDestinations())
             {
-                info = info1;
                 comboBox1.Items.Add(info.Description);
             }
             string n = "";
@@ -309,11 +306,9 @@ namespace Zamowienia
             if (comboBox1.SelectedItem != null) polaczenie = comboBox1.Text;
             try
             {
-                DestinationInfo info;
                 Guid guid = Guid.Empty;
-                foreach (DestinationInfo info1 in Connection.EnumDestinations())
+                foreach (DestinationInfo info in Connection.EnumDestinations())
                 {
-                    info = info1;
                     if (info.Description.IndexOf(polaczenie) != -1)
                     {
                         guid = info.Guid;
@@ -1325,7 +1320,6 @@ namespace Zamowienia
                 if (pobieranie_czy_wysylanie == 1)
                 {
                     int size = 0;
-                    int result = 0;
                     int n = 0;
                     System.IO.FileInfo myFile = null;
                     //Transfer dokumenów
@@ -1370,7 +1364,6 @@ namespace Zamowienia
                                 }
                                 catch
                                 {
-                                    result = 0;
                                     n = 1;
                                 }
                                 if (n == 0)
@@ -1397,7 +1390,7 @@ namespace Zamowienia
                                 progressBar1.Maximum = size + 2;
                                 try
                                 {
-                                    result = (int)ftp.PutFile(frmMain.sciezka + "\\zamowienia.zip", "zamowienia.zi");
+                                    ftp.PutFile(frmMain.sciezka + "\\zamowienia.zip", "zamowienia.zi");
                                     n = 0;
                                 }
                                 catch
@@ -1413,7 +1406,6 @@ namespace Zamowienia
                                 }
                                 catch
                                 {
-                                    result = 0;
                                     n = 1;
                                 }
                                 if (n == 0)
@@ -1449,7 +1441,7 @@ namespace Zamowienia
                                 progressBar1.Maximum = size + 2;
                                 try
                                 {
-                                    result = (int)ftp.PutFile(frmMain.sciezka + "\\kp.zip", "kp.zi");
+                                    ftp.PutFile(frmMain.sciezka + "\\kp.zip", "kp.zi");
                                     n = 0;
                                 }
                                 catch
@@ -1500,7 +1492,7 @@ namespace Zamowienia
                                 progressBar1.Maximum = size + 2;
                                 try
                                 {
-                                    result = (int)ftp.PutFile(frmMain.sciezka + "\\koszty.zip", "koszty.zi");
+                                    ftp.PutFile(frmMain.sciezka + "\\koszty.zip", "koszty.zi");
                                     n = 0;
                                 }
                                 catch
@@ -1516,7 +1508,6 @@ namespace Zamowienia
                                 }
                                 catch
                                 {
-                                    result = 0;
                                     n = 1;
                                 }
                                 if (n == 0)
@@ -1550,7 +1541,7 @@ namespace Zamowienia
                                 progressBar1.Maximum = size + 2;
                                 try
                                 {
-                                    result = (int)ftp.PutFile(frmMain.sciezka + "\\przebieg.zip", "przebieg.zi");
+                                    ftp.PutFile(frmMain.sciezka + "\\przebieg.zip", "przebieg.zi");
                                     n = 0;
                                 }
                                 catch
@@ -1566,7 +1557,6 @@ namespace Zamowienia
                                 }
                                 catch
                                 {
-                                    result = 0;
                                     n = 1;
                                 }
                                 if (n == 0)
