@@ -485,15 +485,15 @@ namespace Zamowienia
                     m_str.WriteLine("<tr><td>" + nazwa2 + " " + miasto + " " + ulica + "</td></tr>");
                     m_str.WriteLine("<tr><td><b>NIP : " + nip + "</b></td></tr></table>");
 
-                    string forma_dok = "", termin_real;
+                    string forma_pl = "", termin_pl;
 
-                    forma_dok = "";
-                    if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                    forma_pl = "";
+                    if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                     opis = "";
                     if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                    termin_real = "";
-                    if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
-                    m_str.WriteLine("<table  width='100%'><tr><td>Forma płatności : " + forma_dok + "            Termin płatności : " + termin_real + "</td></tr></table>");
+                    termin_pl = "";
+                    if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
+                    m_str.WriteLine("<table  width='100%'><tr><td>Forma płatności : " + forma_pl + "            Termin płatności : " + termin_pl + "</td></tr></table>");
 
                     str = "<table  width='100%' cellspacing='0'>";
                     m_str.WriteLine(str);
@@ -907,21 +907,21 @@ namespace Zamowienia
                         prn.DrawText("NIP : " + nip, 0, prn.TextY);
                         prn.FontBold = false;
                         prn.FontSize = 10;
-                        string forma_dok = "", termin_real;
-                        forma_dok = "";
-                        if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                        string forma_pl = "", termin_pl;
+                        forma_pl = "";
+                        if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        termin_real = "";
-                        if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                        termin_pl = "";
+                        if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                         prn.DrawText(" ", 0, prn.TextY);
                         if (miejsce == "")
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl);
                         }
                         else
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
@@ -1342,21 +1342,21 @@ namespace Zamowienia
                         if (dr.IsDBNull(18) == false) str = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        string forma_dok = "", termin_real;
-                        forma_dok = "";
-                        if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                        string forma_pl = "", termin_pl;
+                        forma_pl = "";
+                        if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        termin_real = "";
-                        if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                        termin_pl = "";
+                        if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                         frmMain.DrukujTekst("\r\n");
                         if (miejsce == "")
                         {
-                            frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + "\r\n");
+                            frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + "\r\n");
                         }
                         else
                         {
-                            frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce + "\r\n");
+                            frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce + "\r\n");
                         }
                         frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                         if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
@@ -2107,21 +2107,21 @@ namespace Zamowienia
                         prn.DrawText("NIP : " + nip, 0, prn.TextY);
                         prn.FontBold = false;
                         prn.FontSize = 10;
-                        string forma_dok = "", termin_real;
-                        forma_dok = "";
-                        if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                        string forma_pl = "", termin_pl;
+                        forma_pl = "";
+                        if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        termin_real = "";
-                        if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                        termin_pl = "";
+                        if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                         prn.DrawText(" ", 0, prn.TextY);
                         if (miejsce == "")
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl);
                         }
                         else
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
@@ -2549,21 +2549,21 @@ namespace Zamowienia
                         if (dr.IsDBNull(18) == false) str = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        string forma_dok = "", termin_real;
-                        forma_dok = "";
-                        if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                        string forma_pl = "", termin_pl;
+                        forma_pl = "";
+                        if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        termin_real = "";
-                        if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                        termin_pl = "";
+                        if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                         frmMain.DrukujTekst("\r\n");
                         if (miejsce == "")
                         {
-                            frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + "\r\n");
+                            frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + "\r\n");
                         }
                         else
                         {
-                            frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce + "\r\n");
+                            frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce + "\r\n");
                         }
                         frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                         if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
@@ -2986,21 +2986,21 @@ namespace Zamowienia
                         prn.DrawText("NIP : " + nip, 0, prn.TextY);
                         prn.FontBold = false;
                         prn.FontSize = 10;
-                        string forma_dok = "", termin_real;
-                        forma_dok = "";
-                        if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                        string forma_pl = "", termin_pl;
+                        forma_pl = "";
+                        if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                         opis = "";
                         if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                        termin_real = "";
-                        if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                        termin_pl = "";
+                        if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                         prn.DrawText(" ", 0, prn.TextY);
                         if (miejsce == "")
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl);
                         }
                         else
                         {
-                            prn.DrawText(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce);
+                            prn.DrawText(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
@@ -3420,21 +3420,21 @@ namespace Zamowienia
                     if (dr.IsDBNull(18) == false) str = dr.GetString(18);
                     opis = "";
                     if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                    string forma_dok = "", termin_real;
-                    forma_dok = "";
-                    if (dr.IsDBNull(18) == false) forma_dok = dr.GetString(18);
+                    string forma_pl = "", termin_pl;
+                    forma_pl = "";
+                    if (dr.IsDBNull(18) == false) forma_pl = dr.GetString(18);
                     opis = "";
                     if (dr.IsDBNull(19) == false) opis = dr.GetString(19);
-                    termin_real = "";
-                    if (dr.IsDBNull(6) == false) termin_real = dr.GetDateTime(6).ToShortDateString();
+                    termin_pl = "";
+                    if (dr.IsDBNull(6) == false) termin_pl = dr.GetDateTime(6).ToShortDateString();
                     frmMain.DrukujTekst("\r\n");
                     if (miejsce == "")
                     {
-                        frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + "\r\n");
+                        frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + "\r\n");
                     }
                     else
                     {
-                        frmMain.DrukujTekst(" Forma płatności : " + forma_dok + " Termin płatności : " + termin_real + " Miejsce wystawienia : " + miejsce + "\r\n");
+                        frmMain.DrukujTekst(" Forma płatności : " + forma_pl + " Termin płatności : " + termin_pl + " Miejsce wystawienia : " + miejsce + "\r\n");
                     }
                     frmMain.DrukujTekst("------------------------------------------------------------------------------------------------------------------------------");
                     if (frmMain.dok_vat == 1) { frmMain.DrukujTekst("-----------"); };
