@@ -803,7 +803,7 @@ namespace Zamowienia
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
                 if (prn.SelectPrinter(true))
                 {
-                    double y1;
+                    double x1;
                     double nw = 0;
                     double nb = 0;
                     double vats = 0;
@@ -926,27 +926,27 @@ namespace Zamowienia
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
                         prn.DrawText("Lp.", 0, y);
-                        y1 = 0.15;
-                        prn.DrawText("Nazwa towaru", y1, y);
-                        y1 = y1 + 3.5;
-                        prn.DrawText("Jm.", y1, y);
-                        y1 = y1 + 0.4;
-                        prn.DrawText("Ilość", y1, y);
-                        y1 = y1 + 0.45;
-                        prn.DrawText("Cena netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Wart. netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Vat%", y1, y);
-                        y1 = y1 + 0.45;
+                        x1 = 0.15;
+                        prn.DrawText("Nazwa towaru", x1, y);
+                        x1 = x1 + 3.5;
+                        prn.DrawText("Jm.", x1, y);
+                        x1 = x1 + 0.4;
+                        prn.DrawText("Ilość", x1, y);
+                        x1 = x1 + 0.45;
+                        prn.DrawText("Cena netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Wart. netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Vat%", x1, y);
+                        x1 = x1 + 0.45;
                         if (frmMain.dok_vat == 1)
                         {
-                            prn.DrawText("Wart.VAT", y1, y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText("Wart.VAT", x1, y);
+                            x1 = x1 + 0.55;
                         }
                         if (frmMain.dok_brutto == 1)
                         {
-                            prn.DrawText("Wartość brutto", y1, y);
+                            prn.DrawText("Wartość brutto", x1, y);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         dr.Close();
@@ -963,23 +963,23 @@ namespace Zamowienia
                         {
                             y = prn.TextY;
                             prn.DrawText(k.ToString(), 0, y);
-                            y1 = 0.15;
+                            x1 = 0.15;
                             str = "";
                             if (dr2.IsDBNull(10) == false) str = dr2.GetString(10);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 3.5;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 3.5;
                             str = "";
                             if (dr2.IsDBNull(12) == false) str = dr2.GetString(12);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 0.25;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 0.25;
                             str = "";
                             if (dr2.IsDBNull(6) == false)
                             {
                                 kwota = dr2.GetDouble(6);
                                 str = dr2.GetDouble(6).ToString("0.00");
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.55;
 
                             str = "";
                             if (dr2.IsDBNull(7) == false)
@@ -997,8 +997,8 @@ namespace Zamowienia
                                 str = cena_nwu.ToString("0.00");
                                 nw = nw + kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.65;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.65;
 
                             str = "";
                             try
@@ -1024,8 +1024,8 @@ namespace Zamowienia
 
                             }
                             str = "";
-                            prn.DrawText(kwota.ToString("0.00"), (y1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
-                            y1 = y1 + 0.40;
+                            prn.DrawText(kwota.ToString("0.00"), (x1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
+                            x1 = x1 + 0.40;
                             str = "";
                             if (dr2.IsDBNull(8) == false)
                             {
@@ -1053,8 +1053,8 @@ namespace Zamowienia
                                 nb = nb + kwota;
                                 cena = kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.40) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.45;
+                            prn.DrawText(str, (x1 + 0.40) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.45;
                             if (frmMain.dok_vat == 1)
                             {
                                 if (vats >= 0)
@@ -1064,13 +1064,13 @@ namespace Zamowienia
                                 else
                                     kwo = 0;
                                 str = kwo.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.65) - prn.GetStringWidth(str), y);
-                                y1 = y1 + 0.55;
+                                prn.DrawText(str, (x1 + 0.65) - prn.GetStringWidth(str), y);
+                                x1 = x1 + 0.55;
                             }
                             if (frmMain.dok_brutto == 1)
                             {
                                 str = cena.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.9) - prn.GetStringWidth(str), y);
+                                prn.DrawText(str, (x1 + 0.9) - prn.GetStringWidth(str), y);
                             }
                             k++;
                             i++;
@@ -1082,27 +1082,27 @@ namespace Zamowienia
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                                 y = prn.TextY;
                                 prn.DrawText("Lp.", 0, y);
-                                y1 = 0.15;
-                                prn.DrawText("Nazwa towaru", y1, y);
-                                y1 = y1 + 3.5;
-                                prn.DrawText("Jm.", y1, y);
-                                y1 = y1 + 0.4;
-                                prn.DrawText("Ilość", y1, y);
-                                y1 = y1 + 0.45;
-                                prn.DrawText("Cena netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Wart. netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Vat%", y1, y);
-                                y1 = y1 + 0.45;
+                                x1 = 0.15;
+                                prn.DrawText("Nazwa towaru", x1, y);
+                                x1 = x1 + 3.5;
+                                prn.DrawText("Jm.", x1, y);
+                                x1 = x1 + 0.4;
+                                prn.DrawText("Ilość", x1, y);
+                                x1 = x1 + 0.45;
+                                prn.DrawText("Cena netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Wart. netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Vat%", x1, y);
+                                x1 = x1 + 0.45;
                                 if (frmMain.dok_vat == 1)
                                 {
-                                    prn.DrawText("Wart.VAT", y1, y);
-                                    y1 = y1 + 0.55;
+                                    prn.DrawText("Wart.VAT", x1, y);
+                                    x1 = x1 + 0.55;
                                 }
                                 if (frmMain.dok_brutto == 1)
                                 {
-                                    prn.DrawText("Wartość brutto", y1, y);
+                                    prn.DrawText("Wartość brutto", x1, y);
                                 }
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                             }
@@ -2003,7 +2003,7 @@ namespace Zamowienia
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
                 if (prn.SelectPrinter(true))
                 {
-                    double y1;
+                    double x1;
                     double nw = 0;
                     double nb = 0;
                     double vats = 0;
@@ -2126,29 +2126,29 @@ namespace Zamowienia
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
                         prn.DrawText("Lp.", 0, y);
-                        y1 = 0.15;
-                        prn.DrawText("Nazwa towaru", y1, y);
-                        y1 = y1 + 3.1;
-                        prn.DrawText("PKWiU", y1, y);
-                        y1 = y1 + 1;
-                        prn.DrawText("Jm.", y1, y);
-                        y1 = y1 + 0.4;
-                        prn.DrawText("Ilość", y1, y);
-                        y1 = y1 + 0.45;
-                        prn.DrawText("Cena netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Wart. netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Vat%", y1, y);
-                        y1 = y1 + 0.45;
+                        x1 = 0.15;
+                        prn.DrawText("Nazwa towaru", x1, y);
+                        x1 = x1 + 3.1;
+                        prn.DrawText("PKWiU", x1, y);
+                        x1 = x1 + 1;
+                        prn.DrawText("Jm.", x1, y);
+                        x1 = x1 + 0.4;
+                        prn.DrawText("Ilość", x1, y);
+                        x1 = x1 + 0.45;
+                        prn.DrawText("Cena netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Wart. netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Vat%", x1, y);
+                        x1 = x1 + 0.45;
                         if (frmMain.dok_vat == 1)
                         {
-                            prn.DrawText("Wart.VAT", y1, y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText("Wart.VAT", x1, y);
+                            x1 = x1 + 0.55;
                         }
                         if (frmMain.dok_brutto == 1)
                         {
-                            prn.DrawText("Wartość brutto", y1, y);
+                            prn.DrawText("Wartość brutto", x1, y);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         dr.Close();
@@ -2165,27 +2165,27 @@ namespace Zamowienia
                         {
                             y = prn.TextY;
                             prn.DrawText(k.ToString(), 0, y);
-                            y1 = 0.15;
+                            x1 = 0.15;
                             str = "";
                             if (dr2.IsDBNull(10) == false) str = dr2.GetString(10);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 3.1;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 3.1;
                             str = "";
                             if (dr2.IsDBNull(13) == false) str = dr2.GetString(13);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 0.95;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 0.95;
                             str = "";
                             if (dr2.IsDBNull(12) == false) str = dr2.GetString(12);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 0.25;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 0.25;
                             str = "";
                             if (dr2.IsDBNull(6) == false)
                             {
                                 kwota = dr2.GetDouble(6);
                                 str = dr2.GetDouble(6).ToString("0.00");
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.55;
 
                             str = "";
                             if (dr2.IsDBNull(7) == false)
@@ -2203,8 +2203,8 @@ namespace Zamowienia
                                 str = cena_nwu.ToString("0.00");
                                 nw = nw + kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.65;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.65;
 
                             str = "";
                             try
@@ -2230,8 +2230,8 @@ namespace Zamowienia
 
                             }
                             str = "";
-                            prn.DrawText(kwota.ToString("0.00"), (y1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
-                            y1 = y1 + 0.40;
+                            prn.DrawText(kwota.ToString("0.00"), (x1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
+                            x1 = x1 + 0.40;
                             str = "";
                             if (dr2.IsDBNull(8) == false)
                             {
@@ -2259,8 +2259,8 @@ namespace Zamowienia
                                 nb = nb + kwota;
                                 cena = kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.40) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.45;
+                            prn.DrawText(str, (x1 + 0.40) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.45;
                             if (frmMain.dok_vat == 1)
                             {
                                 if (vats >= 0)
@@ -2270,13 +2270,13 @@ namespace Zamowienia
                                 else
                                     kwo = 0;
                                 str = kwo.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.65) - prn.GetStringWidth(str), y);
-                                y1 = y1 + 0.55;
+                                prn.DrawText(str, (x1 + 0.65) - prn.GetStringWidth(str), y);
+                                x1 = x1 + 0.55;
                             }
                             if (frmMain.dok_brutto == 1)
                             {
                                 str = cena.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.9) - prn.GetStringWidth(str), y);
+                                prn.DrawText(str, (x1 + 0.9) - prn.GetStringWidth(str), y);
                             }
                             k++;
                             i++;
@@ -2288,29 +2288,29 @@ namespace Zamowienia
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                                 y = prn.TextY;
                                 prn.DrawText("Lp.", 0, y);
-                                y1 = 0.15;
-                                prn.DrawText("Nazwa towaru", y1, y);
-                                y1 = y1 + 3.1;
-                                prn.DrawText("PKWiU", y1, y);
-                                y1 = y1 + 1;
-                                prn.DrawText("Jm.", y1, y);
-                                y1 = y1 + 0.4;
-                                prn.DrawText("Ilość", y1, y);
-                                y1 = y1 + 0.45;
-                                prn.DrawText("Cena netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Wart. netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Vat%", y1, y);
-                                y1 = y1 + 0.45;
+                                x1 = 0.15;
+                                prn.DrawText("Nazwa towaru", x1, y);
+                                x1 = x1 + 3.1;
+                                prn.DrawText("PKWiU", x1, y);
+                                x1 = x1 + 1;
+                                prn.DrawText("Jm.", x1, y);
+                                x1 = x1 + 0.4;
+                                prn.DrawText("Ilość", x1, y);
+                                x1 = x1 + 0.45;
+                                prn.DrawText("Cena netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Wart. netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Vat%", x1, y);
+                                x1 = x1 + 0.45;
                                 if (frmMain.dok_vat == 1)
                                 {
-                                    prn.DrawText("Wart.VAT", y1, y);
-                                    y1 = y1 + 0.55;
+                                    prn.DrawText("Wart.VAT", x1, y);
+                                    x1 = x1 + 0.55;
                                 }
                                 if (frmMain.dok_brutto == 1)
                                 {
-                                    prn.DrawText("Wartość brutto", y1, y);
+                                    prn.DrawText("Wartość brutto", x1, y);
                                 }
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                             }
@@ -2882,7 +2882,7 @@ namespace Zamowienia
                 prn.ScaleMode = PrinterCE.MEASUREMENT_UNITS.INCHES;
                 if (prn.SelectPrinter(true))
                 {
-                    double y1;
+                    double x1;
                     double nw = 0;
                     double nb = 0;
                     double vats = 0;
@@ -3005,27 +3005,27 @@ namespace Zamowienia
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         y = prn.TextY;
                         prn.DrawText("Lp.", 0, y);
-                        y1 = 0.15;
-                        prn.DrawText("Nazwa towaru", y1, y);
-                        y1 = y1 + 3.5;
-                        prn.DrawText("Jm.", y1, y);
-                        y1 = y1 + 0.4;
-                        prn.DrawText("Ilość", y1, y);
-                        y1 = y1 + 0.45;
-                        prn.DrawText("Cena netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Wart. netto", y1, y);
-                        y1 = y1 + 0.65;
-                        prn.DrawText("Vat%", y1, y);
-                        y1 = y1 + 0.45;
+                        x1 = 0.15;
+                        prn.DrawText("Nazwa towaru", x1, y);
+                        x1 = x1 + 3.5;
+                        prn.DrawText("Jm.", x1, y);
+                        x1 = x1 + 0.4;
+                        prn.DrawText("Ilość", x1, y);
+                        x1 = x1 + 0.45;
+                        prn.DrawText("Cena netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Wart. netto", x1, y);
+                        x1 = x1 + 0.65;
+                        prn.DrawText("Vat%", x1, y);
+                        x1 = x1 + 0.45;
                         if (frmMain.dok_vat == 1)
                         {
-                            prn.DrawText("Wart.VAT", y1, y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText("Wart.VAT", x1, y);
+                            x1 = x1 + 0.55;
                         }
                         if (frmMain.dok_brutto == 1)
                         {
-                            prn.DrawText("Wartość brutto", y1, y);
+                            prn.DrawText("Wartość brutto", x1, y);
                         }
                         prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                         dr.Close();
@@ -3042,23 +3042,23 @@ namespace Zamowienia
                         {
                             y = prn.TextY;
                             prn.DrawText(k.ToString(), 0, y);
-                            y1 = 0.15;
+                            x1 = 0.15;
                             str = "";
                             if (dr2.IsDBNull(10) == false) str = dr2.GetString(10);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 3.5;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 3.5;
                             str = "";
                             if (dr2.IsDBNull(12) == false) str = dr2.GetString(12);
-                            prn.DrawText(str, y1, y);
-                            y1 = y1 + 0.25;
+                            prn.DrawText(str, x1, y);
+                            x1 = x1 + 0.25;
                             str = "";
                             if (dr2.IsDBNull(6) == false)
                             {
                                 kwota = dr2.GetDouble(6);
                                 str = dr2.GetDouble(6).ToString("0.00");
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.55;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.55;
 
                             str = "";
                             if (dr2.IsDBNull(7) == false)
@@ -3076,8 +3076,8 @@ namespace Zamowienia
                                 str = cena_nwu.ToString("0.00");
                                 nw = nw + kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.45) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.65;
+                            prn.DrawText(str, (x1 + 0.45) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.65;
 
                             str = "";
                             try
@@ -3103,8 +3103,8 @@ namespace Zamowienia
 
                             }
                             str = "";
-                            prn.DrawText(kwota.ToString("0.00"), (y1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
-                            y1 = y1 + 0.40;
+                            prn.DrawText(kwota.ToString("0.00"), (x1 + 0.55) - prn.GetStringWidth(kwota.ToString("0.00")), y);
+                            x1 = x1 + 0.40;
                             str = "";
                             if (dr2.IsDBNull(8) == false)
                             {
@@ -3132,8 +3132,8 @@ namespace Zamowienia
                                 nb = nb + kwota;
                                 cena = kwota;
                             }
-                            prn.DrawText(str, (y1 + 0.40) - prn.GetStringWidth(str), y);
-                            y1 = y1 + 0.45;
+                            prn.DrawText(str, (x1 + 0.40) - prn.GetStringWidth(str), y);
+                            x1 = x1 + 0.45;
                             if (frmMain.dok_vat == 1)
                             {
                                 if (vats >= 0)
@@ -3143,13 +3143,13 @@ namespace Zamowienia
                                 else
                                     kwo = 0;
                                 str = kwo.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.65) - prn.GetStringWidth(str), y);
-                                y1 = y1 + 0.55;
+                                prn.DrawText(str, (x1 + 0.65) - prn.GetStringWidth(str), y);
+                                x1 = x1 + 0.55;
                             }
                             if (frmMain.dok_brutto == 1)
                             {
                                 str = cena.ToString("0.00");
-                                prn.DrawText(str, (y1 + 0.9) - prn.GetStringWidth(str), y);
+                                prn.DrawText(str, (x1 + 0.9) - prn.GetStringWidth(str), y);
                             }
                             k++;
                             i++;
@@ -3161,27 +3161,27 @@ namespace Zamowienia
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                                 y = prn.TextY;
                                 prn.DrawText("Lp.", 0, y);
-                                y1 = 0.15;
-                                prn.DrawText("Nazwa towaru", y1, y);
-                                y1 = y1 + 3.5;
-                                prn.DrawText("Jm.", y1, y);
-                                y1 = y1 + 0.4;
-                                prn.DrawText("Ilość", y1, y);
-                                y1 = y1 + 0.45;
-                                prn.DrawText("Cena netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Wart. netto", y1, y);
-                                y1 = y1 + 0.65;
-                                prn.DrawText("Vat%", y1, y);
-                                y1 = y1 + 0.45;
+                                x1 = 0.15;
+                                prn.DrawText("Nazwa towaru", x1, y);
+                                x1 = x1 + 3.5;
+                                prn.DrawText("Jm.", x1, y);
+                                x1 = x1 + 0.4;
+                                prn.DrawText("Ilość", x1, y);
+                                x1 = x1 + 0.45;
+                                prn.DrawText("Cena netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Wart. netto", x1, y);
+                                x1 = x1 + 0.65;
+                                prn.DrawText("Vat%", x1, y);
+                                x1 = x1 + 0.45;
                                 if (frmMain.dok_vat == 1)
                                 {
-                                    prn.DrawText("Wart.VAT", y1, y);
-                                    y1 = y1 + 0.55;
+                                    prn.DrawText("Wart.VAT", x1, y);
+                                    x1 = x1 + 0.55;
                                 }
                                 if (frmMain.dok_brutto == 1)
                                 {
-                                    prn.DrawText("Wartość brutto", y1, y);
+                                    prn.DrawText("Wartość brutto", x1, y);
                                 }
                                 prn.DrawLine(0, prn.TextY, prn.PrPgWidth, prn.TextY);
                             }
