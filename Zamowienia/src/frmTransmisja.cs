@@ -260,27 +260,27 @@ namespace Zamowienia
         {
             try
             {
-                string[] dirs = Directory.GetFiles(frmMain.sciezka, "*.zip");
-                foreach (string dir in dirs) File.Delete(dir);
-                dirs = null;
+                string[] pliki = Directory.GetFiles(frmMain.sciezka, "*.zip");
+                foreach (string plik in pliki) File.Delete(plik);
+                pliki = null;
             }
             catch
             {
             }
             try
             {
-                string[] dirs = Directory.GetFiles(frmMain.sciezka, "*.xml");
-                foreach (string dir in dirs) File.Delete(dir);
-                dirs = null;
+                string[] pliki = Directory.GetFiles(frmMain.sciezka, "*.xml");
+                foreach (string plik in pliki) File.Delete(plik);
+                pliki = null;
             }
             catch
             {
             }
             try
             {
-                string[] dirs = Directory.GetFiles(frmMain.sciezka, "*.out");
-                foreach (string dir in dirs) File.Delete(dir);
-                dirs = null;
+                string[] pliki = Directory.GetFiles(frmMain.sciezka, "*.out");
+                foreach (string plik in pliki) File.Delete(plik);
+                pliki = null;
             }
             catch
             {
@@ -371,12 +371,12 @@ namespace Zamowienia
                 if (pobieranie_czy_wysylanie == 0 || pobieranie_czy_wysylanie == 2)
                 {
                     PalmTransmition.TPakowanie cs = new PalmTransmition.TPakowanie();
-                    string[] dirs = Directory.GetFiles(frmMain.sciezka, "*.zip");
-                    foreach (string tmp in dirs)
+                    string[] pliki = Directory.GetFiles(frmMain.sciezka, "*.zip");
+                    foreach (string plik in pliki)
                     {
                         try
                         {
-                            cs.Rozpakuj(tmp, frmMain.sciezka);
+                            cs.Rozpakuj(plik, frmMain.sciezka);
                         }
                         catch
                         {
@@ -398,7 +398,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -420,7 +420,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -442,7 +442,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -464,7 +464,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -498,7 +498,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -520,7 +520,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -542,7 +542,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -564,7 +564,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
@@ -586,7 +586,7 @@ namespace Zamowienia
                         }
                         try
                         {
-                            File.Delete(tmp);
+                            File.Delete(plik);
                         }
                         catch
                         {
