@@ -125,16 +125,16 @@ namespace Zamowienia
                         if (listView1_lista_zam.Columns[i].Text == "Numer")
                         {
                             if (i == 0)
-                            { _elementl.Text = Convert.ToString(_zam.numer_zam); }
+                            { _elementl.Text = _zam.numer_zam; }
                             else
-                            { _elementl.SubItems[i].Text = Convert.ToString(_zam.numer_zam); }
+                            { _elementl.SubItems[i].Text = _zam.numer_zam; }
                         }
                         if (listView1_lista_zam.Columns[i].Text == "Kontrahent")
                         {
                             if (i == 0)
-                            { _elementl.Text = Convert.ToString(_zam.nazwak); }
+                            { _elementl.Text = _zam.nazwak; }
                             else
-                            { _elementl.SubItems[i].Text = Convert.ToString(_zam.nazwak); }
+                            { _elementl.SubItems[i].Text = _zam.nazwak; }
                         }
                         if (listView1_lista_zam.Columns[i].Text == "Wartość")
                         {
