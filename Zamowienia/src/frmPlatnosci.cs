@@ -146,7 +146,6 @@ namespace Zamowienia
 					cmd.Parameters.AddWithValue("@wartosc", kwota);
 					cmd.Parameters.AddWithValue("@uwagi", textBox2_uwagi.Text);
 					cmd.ExecuteNonQuery();
-					cmd.Dispose();
 				}
 			}
 			catch (Exception ex)
